@@ -39,7 +39,7 @@ public class generateenemy : MonoBehaviour
         // 200; an increase is missed if score passes the threshold within one frame.
         if (Playermovement.score == difficultyboost)
         {
-            if (maxenemies <= maxmaxenemies)
+            if (maxenemies < maxmaxenemies)
             {
                 Debug.Log("maxenemies were changed rn");
                 maxenemies += 1;
