@@ -45,9 +45,9 @@ public class enemyai : MonoBehaviour
             distancetop = Vector3.Distance(transform.position + new Vector3(0, -15, 0), playerp.transform.position);
             if (distancetop < 70)
             { 
-                // Too close: the enemy faces the negated player position and flies that way to
-                // open distance.
-                transform.LookAt(-1 * playerp.transform.position);
+                // Too close: the enemy faces away from the player and flies that way to open
+                // distance.
+                transform.LookAt(2 * transform.position - playerp.transform.position);
                 rb.AddRelativeForce(Vector3.forward * normspeed);
             }
             else if (playerp.transform.position.z > -1300 && playerp.transform.position.z < 2000)

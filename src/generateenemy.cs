@@ -53,7 +53,7 @@ public class generateenemy : MonoBehaviour
         if (timer >= waittime + randsecs)
         {
             if (GameObject.FindGameObjectsWithTag("Respawn").Length < maxenemies) {
-                timer = timer - waittime;
+                timer = timer - waittime - randsecs;
                 GameObject fly = Instantiate(enemy, playerp.transform.position + new Vector3(150f - Random.value * 100, Random.value * 30, 150f - Random.value * 100), Quaternion.identity);
                 fly.tag = "Respawn";
                 fly.SetActive(true);

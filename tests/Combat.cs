@@ -62,7 +62,7 @@ public class Combat
         var body = enemy.GetComponent<Rigidbody>();
         enemy.transform.position = new Vector3(40, 60, 0);
         s.Run(1);
-        var away = (-1 * s.player.transform.position - enemy.transform.position).normalized;
+        var away = (enemy.transform.position - s.player.transform.position).normalized;
         Assert.True(Vector3.Distance(enemy.transform.forward, away) < 0.01);
         s.player.transform.position = new Vector3(0, 30, 2600);
         enemy.transform.position = new Vector3(0, 35, 2400);
