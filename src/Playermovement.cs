@@ -20,13 +20,13 @@ public class Playermovement : MonoBehaviour
     bool crashed = false;
     public int lives = 6;
     public static int score;
-    GameObject goj;
+    GameObject exitscreen;
 
     // Start is called before the first frame update
     void Start()
     {
-        goj = GameObject.Find("Exitscreen");
-        goj.SetActive(false);
+        exitscreen = GameObject.Find("Exitscreen");
+        exitscreen.SetActive(false);
         score = 0;
         //Getting a handle on the rigidbody component
         rb = GetComponent<Rigidbody>();
@@ -103,7 +103,7 @@ public class Playermovement : MonoBehaviour
             // Once the craft falls below 10, shows the exit screen, clears spawned objects and
             // resets state before deactivating.
             if (transform.position.y < 10) {
-                goj.SetActive(true);
+                exitscreen.SetActive(true);
                 // Requires an active object named "expendable", or Find returns null.
                 foreach (Transform child in GameObject.Find("expendable").transform) {
                     Destroy(child.gameObject);

@@ -16,16 +16,16 @@ public class enemyai : MonoBehaviour
     float timer;
     float nextFire;
     Vector3 posest;
-    Vector3 botherposit;
+    Vector3 fallbackwaypoint;
     float timetaken;
-    float distancetop;
+    float playerdistance;
     public bool disabled;
     void Start()
     {
         randsecs = Random.value;
         rb = GetComponent<Rigidbody>();
         // Fallback waypoint used when the player leaves the z band of -1300 to 2000.
-        botherposit = new Vector3(Random.value * 2000 - 1000, 20 + Random.value * 100, Random.value * 1300);
+        fallbackwaypoint = new Vector3(Random.value * 2000 - 1000, 20 + Random.value * 100, Random.value * 1300);
         // Range of a shot fired from heightallowed under g = 9.81; stored but not read in the
         // shown code.
         maxrange = Mathf.Sqrt(2 * misslspeed / 9.81f * (heightallowed + misslspeed * misslspeed / (2 * 9.81f)));
@@ -42,8 +42,8 @@ public class enemyai : MonoBehaviour
     {
         if (!disabled) {
             // Distances are measured from 15 units below the enemy, where its missiles spawn.
-            distancetop = Vector3.Distance(transform.position + new Vector3(0, -15, 0), playerp.transform.position);
-            if (distancetop < 70)
+            playerdistance = Vector3.Distance(transform.position + new Vector3(0, -15, 0), playerp.transform.position);
+            if (playerdistance < 70)
             { 
                 // Too close: the enemy faces away from the player and flies that way to open
                 // distance.
@@ -58,13 +58,13 @@ public class enemyai : MonoBehaviour
             }
             else
             {
-                transform.LookAt(botherposit);
+                transform.LookAt(fallbackwaypoint);
                 rb.AddRelativeForce(Vector3.forward * normspeed);
             }
             timer += Time.deltaTime;
             // Fires only once the cooldown has run and the player is within a 45 degree shot's
             // range from the current height difference.
-            if (timer >= nextFire && distancetop < ballistic_range(misslspeed, 9.81f, transform.position.y - playerp.transform.position.y))
+            if (timer >= nextFire && playerdistance < ballistic_range(misslspeed, 9.81f, transform.position.y - playerp.transform.position.y))
             {
                 timetaken = Vector3.Distance(transform.position + new Vector3(0, -15, 0), playerp.transform.position) / misslspeed;
                 // Leads the target by the player's velocity times the missile's straight-line

@@ -5,34 +5,34 @@ using UnityEngine;
 /// </summary>
 public class wing : MonoBehaviour
 {
-    GameObject p;
+    GameObject player;
     Vector3 vheight;
     Vector3 m_EulerAngleVelocity;
     Vector3 m_EulerAngleVelocityhover;
-    Rigidbody r;
+    Rigidbody rb;
     void Start()
     {
-        p = GameObject.Find("Player");
+        player = GameObject.Find("Player");
         vheight = new Vector3(0, 3f, 0);
         m_EulerAngleVelocity = new Vector3(0, 1000f, 100);
         m_EulerAngleVelocityhover = new Vector3(0, 400f, 400);
-        r = GetComponent<Rigidbody>();
+        rb = GetComponent<Rigidbody>();
     }
 
     // Update is called once per frame
     void Update()
     {
-        transform.position = p.transform.position + vheight;
+        transform.position = player.transform.position + vheight;
         // Holding Space spins at 1000 degrees per second around y, against 400 when hovering.
         if (Input.GetKey(KeyCode.Space))
         {
             Quaternion deltaRotation = Quaternion.Euler(m_EulerAngleVelocity * Time.deltaTime);
-            r.MoveRotation(r.rotation * deltaRotation);
+            rb.MoveRotation(rb.rotation * deltaRotation);
         }
         else
         {
             Quaternion deltaRotation = Quaternion.Euler(m_EulerAngleVelocityhover * Time.deltaTime);
-            r.MoveRotation(r.rotation * deltaRotation);
+            rb.MoveRotation(rb.rotation * deltaRotation);
         }
     }
 }
