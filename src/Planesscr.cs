@@ -26,7 +26,6 @@ public class Planesscr : MonoBehaviour
     {
         if (col.gameObject.CompareTag("Player"))
         {
-            int lives = col.gameObject.GetComponent<Playermovement>().lives;
             col.gameObject.GetComponent<Playermovement>().lives -= 2;
             col.gameObject.GetComponent<Playermovement>().textchanged();
         }

@@ -35,7 +35,7 @@ public class capsulecode : MonoBehaviour
                 col.gameObject.GetComponent<AudioSource>().Play();
                 GameObject.Find("Player").GetComponent<Playermovement>().textchanged(); 
                 Destroy(gameObject);
-            }; 
+            }
         } else if (col.gameObject.CompareTag("Player") && tag == "enemymissile")
         {
             col.gameObject.GetComponent<AudioSource>().Play();

@@ -26,8 +26,7 @@ public class enemyai : MonoBehaviour
         rb = GetComponent<Rigidbody>();
         // Fallback waypoint used when the player leaves the z band of -1300 to 2000.
         fallbackwaypoint = new Vector3(Random.value * 2000 - 1000, 20 + Random.value * 100, Random.value * 1300);
-        // Range of a shot fired from heightallowed under g = 9.81; stored but not read in the
-        // shown code.
+        // Range of a shot fired from heightallowed under g = 9.81; stored but never read.
         maxrange = Mathf.Sqrt(2 * misslspeed / 9.81f * (heightallowed + misslspeed * misslspeed / (2 * 9.81f)));
         
         if (generateenemy.difficulty == 1)
@@ -124,7 +123,6 @@ public class enemyai : MonoBehaviour
         float sine = Mathf.Sin(inc);
         float vx = speed * cosine;
         float v0y = speed * sine;
-        float dy = (float)(vx / gravity) * (float)(v0y + Mathf.Sqrt(v0y * v0y + 2 * gravity * initial_height));
-        return dy;
+        return vx / gravity * (v0y + Mathf.Sqrt(v0y * v0y + 2 * gravity * initial_height));
     }
 }
