@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The jobs that meet through contacts and spawns, played frame by frame in the example's scene.
+// Play that meets through contacts and spawns, in the example's scene.
 public class Combat
 {
     [Fact]

@@ -5,7 +5,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// The flying, firing, HUD, exit, camera and rotor jobs, played frame by frame in the example's scene.
+// Flying, firing, the HUD, the exit screen, the camera and the rotor, in the example's scene.
 public class Play
 {
     // Runs frames until the spawner has made an enemy, and returns it before it has started.
